@@ -1,0 +1,37 @@
+using VelriRen.ApiIntegration.Interfaces;
+using VelriRen.ApiIntegration.Models.Company;
+
+namespace VelriRen.ApiIntegration.Services.Company
+{
+	/// <summary>
+	/// This class is used to count the number of inserts/updates done on this service's CompanyService
+	/// </summary>
+	public class MonitoredCompanyService : CompanyService, IMonitoredService
+	{
+		/// <summary>
+		/// These counts are per instance and not synchronized, so concurrent calls can lose
+		/// increments.
+		/// </summary>
+		private int createCount = 0;
+		private int updateCount = 0;
+
+		public MonitoredCompanyService(IApiWebService apiWebService, AuthenticationCredential authenticationCredential) : base(apiWebService, authenticationCredential) { }
+		
+		public int getCreateCount() { return createCount; }
+		public int getUpdateCount() { return updateCount; }
+		public int getTouchedCount() { return createCount + updateCount; }
+		public override Models.Company.Company CreateCompany(Models.Company.Company company, bool cleanseCompany)
+		{
+			// Counted before the call, so failed creates and rejected inputs are counted too.
+			createCount++;
+			return base.CreateCompany(company, cleanseCompany);
+		}
+		public override Models.Company.Company UpdateCompany(Models.Company.Company company, bool cleanseCompany)
+		{
+			// Counted even when the base class sends the update as a create because no rec id is
+			// set.
+			updateCount++;
+			return base.UpdateCompany(company, cleanseCompany);
+		}
+	}
+}
