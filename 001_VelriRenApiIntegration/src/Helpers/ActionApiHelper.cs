@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using VelriRen.ApiIntegration.EntityModelParsers;
 using VelriRen.ApiIntegration.Models;
-using VelriRen.ApiIntegration.Models.AddOrUpdate;
 using VelriRen.ApiIntegration.Models.Company;
-using VelriRen.ApiIntegration.Models.Result;
-using VelriRen.ApiIntegration.Models.Find;
 using System.Xml;
 using VelriRen.ApiIntegration.Models.FindResult;
 using VelriRen.ApiIntegration.Interfaces;

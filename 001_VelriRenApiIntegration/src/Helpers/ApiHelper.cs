@@ -107,6 +107,11 @@ namespace VelriRen.ApiIntegration.Helpers
             elementToAddNewElementTo.AppendChild(xmlNode);
         }
 
+        public void SetValue(object obj, XmlNode element, PropertyInfo propertyInfo)
+        {
+            SetValue<object>(obj, element, propertyInfo);
+        }
+
         public void SetValue<T>(object obj, XmlNode element, PropertyInfo propertyInfo)
         {
             // Empty text leaves the property at its current value for every type, so the inner
@@ -163,6 +168,11 @@ namespace VelriRen.ApiIntegration.Helpers
         /// Returns the text sent over the wire: dates in the same offset-free format, bools
         /// lowercase, and null for null references.
         /// </summary>
+        public string GetStringValue(object obj, PropertyInfo propertyInfo)
+        {
+            return GetStringValue<object>(obj, propertyInfo);
+        }
+
         public string GetStringValue<T>(object obj, PropertyInfo propertyInfo)
         {
             Type type = propertyInfo.PropertyType;

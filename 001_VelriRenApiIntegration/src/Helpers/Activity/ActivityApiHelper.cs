@@ -106,7 +106,7 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
 
         private List<Type> getTypesToConvertManually()
         {
-            return new List<Type>(new Type[] { typeof(Company.Company), typeof(ActivityContact), typeof(TimeRange) });
+            return new List<Type>(new Type[] { typeof(Models.Company.Company), typeof(ActivityContact), typeof(TimeRange) });
         }
 
         public string ConvertActivityToGetXml(AuthenticationCredential authenticationCredential, int activityRecId)

@@ -1,5 +1,4 @@
 using VelriRen.ApiIntegration.Models.Company;
-using VelriRen.ApiIntegration.Utility;
 using System;
 using System.Collections.Generic;
 

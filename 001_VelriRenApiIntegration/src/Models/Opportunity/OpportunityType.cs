@@ -1,5 +1,4 @@
 using VelriRen.ApiIntegration.Interfaces;
-using VelriRen.ApiIntegration.Utility;
 using System;
 
 namespace VelriRen.ApiIntegration.Models.Opportunity

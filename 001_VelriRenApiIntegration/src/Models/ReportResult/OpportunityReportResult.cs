@@ -1,7 +1,5 @@
 using System;
 
-using VelriRen.ApiIntegration.Attributes;
-using VelriRen.ApiIntegration.Domain;
 using VelriRen.ApiIntegration.Interfaces;
 
 namespace VelriRen.ApiIntegration.Models.ReportResult

@@ -9,7 +9,6 @@ using VelriRen.ApiIntegration.Helpers.Company;
 using VelriRen.ApiIntegration.Helpers;
 using VelriRen.ApiIntegration.Models.FindResult;
 using System.Text.RegularExpressions;
-using Constants = VelriRen.ApiIntegration.Helpers.Constants;
 
 namespace VelriRen.ApiIntegration.Services.Company
 {
@@ -193,7 +192,7 @@ namespace VelriRen.ApiIntegration.Services.Company
 
 			//The ProcessAction API will not recognize an 
 			//edit with Recid = 0, so if we have a Recid = 0, we will use an add.
-			Constants.XmlType xmlType = company.CompanyRecID == 0 || company.Id == 0 ? Constants.XmlType.Create : Constants.XmlType.Edit;
+			Constants.XmlType xmlType = company.CompanyRecID == 0 || company.Id == 0 ? Constants.XmlType.Create : Constants.XmlType.Update;
 			string xml = companyApiHelper.ConvertServiceTicketToXml(xmlType, company, authenticationCredential);
 			string xmlResult = apiWebService.ProcessClientAction(xml);
 			return companyApiHelper.ConvertXmlToCompany(xmlResult, 1);

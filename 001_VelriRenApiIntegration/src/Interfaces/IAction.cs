@@ -1,0 +1,8 @@
+namespace VelriRen.ApiIntegration.Interfaces
+{
+    public interface IAction
+    {
+        string GetActionName();
+        string GetActionDataContainer();
+    }
+}

@@ -1,0 +1,6 @@
+namespace VelriRen.ApiIntegration.Interfaces
+{
+    public interface IAddress
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelriRen.ApiIntegration.Interfaces
+{
+    public interface IFreeMailService
+    {
+        bool IsFreeMail(string email);
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelriRen.ApiIntegration.Interfaces
+{
+    public interface IResult
+    {
+        string GetResultSetContainer();
+        string GetResultContainer();
+    }
+}

@@ -1,0 +1,9 @@
+#!/bin/bash
+# Builds everything and runs all the tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+
+dotnet build LeadApi.sln -nologo -v q
+runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+mono "$runner" tests/LeadApi.Tests/bin/Debug/net48/LeadApi.Tests.dll
