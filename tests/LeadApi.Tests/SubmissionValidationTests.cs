@@ -1,4 +1,3 @@
-using System.Linq;
 using LeadApi.Model.InputModels;
 using LeadApi.Model.Services;
 using VelriRen.ApiIntegration;
@@ -61,7 +60,7 @@ namespace LeadApi.Tests
             Assert.DoesNotContain(messages, m => m.StartsWith("At least one"));
             Assert.DoesNotContain(messages, m => m.StartsWith("Comments"));
             Assert.Contains(messages, m => m.StartsWith("Page type can have only"));
-            Assert.Single(messages.Where(m => m.StartsWith("First name")));
+            Assert.Single(messages, m => m.StartsWith("First name"));
         }
     }
 }

@@ -11,8 +11,8 @@ namespace LeadApi.Model.Services
 {
     public static class AccountManagementService {
         public static readonly string FILE_PATH_END = "App_Data\\AccountSetup.json";
-        public static readonly byte[] KEY = GetBytes("");
-        public static readonly byte[] IV = GetBytes("");
+        public static readonly byte[] KEY = GetBytes("LeadApiAccountKy");
+        public static readonly byte[] IV = GetBytes("LeadApiV");
 
         public static void SetAccount(string pathToAppDataContainer, string url, string site, string username, string password) {
             var account = new Account(url, site, username, password);

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="LeadApi.asmx.cs" Class="LeadApi.Website.LeadApi" %>
