@@ -256,8 +256,7 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 			// Later appends go to FirstChild.LastChild, so this Opportunity element must remain
 			// the root's last child while the request is built.
 			xmlDoc.FirstChild.AppendChild(xmlDoc.CreateElement("Opportunity"));
-			// This list does not include List<OpportunityCustomField>, so that property still
-			// passes through the scalar loop below and relies on DataIsValid to drop it.
+			// The nested lists and objects are left to their own fragments below.
 			List<Type> ignorableTypes = getIgnorableTypes();
 
 			foreach (PropertyInfo propertyInfo in opportunity.GetType().GetProperties())
@@ -346,7 +345,7 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 
 		private List<Type> getIgnorableTypes()
 		{
-			List<Type> ignorableTypes = new List<Type>(new[] { typeof(List<ForecastDetail>), typeof(List<OpportunityItem>), typeof(PartnerContact), typeof(Models.Company.Company), typeof(CompanyAddress) });
+			List<Type> ignorableTypes = new List<Type>(new[] { typeof(List<ForecastDetail>), typeof(List<OpportunityItem>), typeof(PartnerContact), typeof(Models.Company.Company), typeof(CompanyAddress), typeof(List<OpportunityCustomField>) });
 			return ignorableTypes;
 		}
 		#endregion 
