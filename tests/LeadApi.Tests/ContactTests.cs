@@ -55,6 +55,9 @@ namespace LeadApi.Tests
             var members = new ReportService(Hosts.Credential).RunReport<ContactGroupReportResult>("Group_Type_RecID = 4 and Company_RecID = " + company.Id, "Contact_RecID");
             Assert.Equal(new[] { false, true }, members.Select(m => m.Unsubscribe_Flag));
             Assert.Throws<SoapException>(() => groups.SubscribeContactToGroup(norman.Id, 999, true));
+            var companyGroup = new ReportService(Hosts.Credential).RunReport<CompanyGroupReportResult>("Company_RecID = " + company.Id).Single();
+            Assert.Equal(new[] { 4, 0, 0 }, new[] { companyGroup.Group_Type_RecID, companyGroup.AllContacts_Flag ? 1 : 0, companyGroup.Unsubscribe_Flag ? 1 : 0 });
+            Assert.Equal(new[] { harry.Id }, new ReportService(Hosts.Credential).RunContactNameReportAndReturnContactRecIDs("Company_RecID = " + company.Id + " and First_Name = 'Harry'"));
         }
     }
 }

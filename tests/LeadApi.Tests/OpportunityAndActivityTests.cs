@@ -41,6 +41,7 @@ namespace LeadApi.Tests
             Assert.Equal(new[] { "Licences", "Services" }, stored.ForecastDetails.Select(d => d.Description));
             Assert.Equal(detail.Id, stored.ForecastDetails[1].Id);
             Assert.Equal("Competitor", stored.OpportunityCustomFields.Single().CustomField);
+            Assert.Equal("Skynet", reports.RunReport<OpportunityCustomFieldsReportResult>("Opportunity_RecID = " + open.Id).Single().opportunity_customvalue);
             var openRows = reports.RunReport<OpportunityReportResult>(OpportunityReportQueries.GetCompanyOpenOppsQuery(pair.Company.Id));
             Assert.Equal(open.Id, Assert.Single(openRows).Opportunity_RecID);
             Assert.Equal(1250.5m, openRows[0].Total_Revenue);

@@ -84,7 +84,7 @@ namespace LeadApi.Tests
         public void FreeMailDomainIsNotMatchedAndNoOpportunityIsMadeWhenNotAsked()
         {
             var first = Release(Lead("Ed", "ed" + Hosts.Run + "@gmail.com", "Initech" + Hosts.Run));
-            var lead = Lead("Flo", "flo" + Hosts.Run + "@gmail.com", "Umbrella" + Hosts.Run);
+            var lead = Lead("Flo", "flo" + Hosts.Run + "@gmail.com", "Initrode" + Hosts.Run);
             lead.createOpportunity = false;
 
             var second = Release(lead);

@@ -48,6 +48,7 @@ namespace LeadApi.Tests
             Assert.Contains("not valid", (string)SetAccount("wrong", "", "")["error"]["exception"]);
             Assert.False(File.Exists(AccountFile));
             Assert.True((bool)SetAccount("apipass", "", "")["data"]["accountSet"]);
+            Assert.DoesNotContain("apipass", File.ReadAllText(AccountFile));
             Assert.NotNull(SetAccount("apipass", "jdoe", "wrong")["error"]["memberAuthenticationException"]);
             Assert.NotNull(SetAccount("apipass", "bold", "bold-pass")["error"]["memberAuthenticationException"]);
             Assert.True((bool)SetAccount("apipass", "jdoe", "jdoe-pass")["data"]["accountSet"]);
