@@ -68,7 +68,7 @@ namespace IntegrationApi.StandIn
             if (Int(ticket, "ContactRecId") == 0 && contact != null)
             {
                 Set(ticket, "ContactRecId", Int(contact, "Id"));
-                Set(ticket, "ContactName", Text(contact, "FirstName") + " " + Text(contact, "LastName"));
+                Set(ticket, "ContactName", FullName(contact));
                 Set(ticket, "ContactEmailAddress", Text(contact, "Email"));
             }
             if (id > 0 && Text(ticket, "ProblemDescription").Length == 0) Set(ticket, "ProblemDescription", Text(Get("Ticket", id), "ProblemDescription"));

@@ -230,6 +230,14 @@ namespace IntegrationApi.StandIn
             else child.Value = Str(value);
         }
 
+        /// <summary>
+        /// "First Last" of a contact, or of a nested Contact element; empty for none.
+        /// </summary>
+        static string FullName(XElement contact)
+        {
+            return (Text(contact, "FirstName") + " " + Text(contact, "LastName")).Trim();
+        }
+
         static XElement Required(XElement request, string name)
         {
             var child = request.Element(name);

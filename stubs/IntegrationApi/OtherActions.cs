@@ -60,7 +60,7 @@ namespace IntegrationApi.StandIn
             return Scalars(configuration)
                 .With("CompanyId", Text(company, "CompanyID"))
                 .With("CompanyRecId", Int(company, "Id"))
-                .With("ContactName", contact == null ? "" : Text(contact, "FirstName") + " " + Text(contact, "LastName"))
+                .With("ContactName", FullName(contact))
                 .With("ClosedFlag", Conditions.IsTrue(SeedValue("ConfigStatuses", "Config_Status_Recid", Text(configuration, "StatusId"), "Closed_Flag")));
         }
 
