@@ -167,7 +167,7 @@ namespace IntegrationApi.StandIn
                 .Elements("Row")
                 .Select(r =>
                 {
-                    var row = new Row { Source = r };
+                    var row = new Row();
                     foreach (var a in r.Attributes()) row[a.Name.LocalName] = a.Value;
                     return row;
                 });
