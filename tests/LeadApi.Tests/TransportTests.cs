@@ -26,8 +26,9 @@ namespace LeadApi.Tests
                         Interlocked.Increment(ref count);
                     }
                 }
-                catch (SocketException)
+                catch (System.Exception)
                 {
+                    // listener.Stop() ends the accepting; on Mono, by whichever exception fits the moment.
                 }
             });
             accepting.Start();
