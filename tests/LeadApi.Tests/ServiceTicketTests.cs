@@ -31,12 +31,13 @@ namespace LeadApi.Tests
             var quiet = tickets.ChangeServiceTicketStatusWithoutNotification(install.SRServiceRecID, "Done", company.Id, (id, status, companyId) => Assert.True(false, "not expected"));
             var missed = new List<object[]>();
             var notFound = tickets.ChangeServiceTicketStatus(99999, "Closed", company.Id, (id, status, companyId) => missed.Add(new object[] { id, status, companyId }));
+            tickets.ChangeServiceTicketStatusWithoutNotification(99998, "Done", company.Id, (id, status, companyId) => missed.Add(new object[] { id, status, companyId }));
 
             var stored = tickets.GetServiceTicketByRecId(printer.SRServiceRecID);
             Assert.Equal(new[] { "Closed", "Priority 2 - High", company.CompanyName }, new[] { changed.StatusName, stored.Priority, stored.CompanyName });
             Assert.Equal(new[] { "Tray 2 jams", "Replaced roller" }, stored.Notes.Select(n => n.NoteText));
             Assert.False(quiet.ProcessNotifications);
-            Assert.Equal(new object[] { 0, "Closed", company.Id }, Assert.Single(missed));
+            Assert.Equal(new[] { new object[] { 99999, "Closed", company.Id }, new object[] { 99998, "Done", company.Id } }, missed);
             Assert.Equal(0, notFound.SRServiceRecID);
             var rows = new ReportService(Hosts.Credential).RunReport<ServiceReportResult>("company_recid = " + company.Id + " and Closed_Flag = true", "TicketNbr");
             Assert.Equal(new[] { "Closed", "Done" }, rows.Select(r => r.status_description));

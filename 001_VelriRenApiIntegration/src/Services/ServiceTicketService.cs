@@ -147,9 +147,9 @@ namespace VelriRen.ApiIntegration.Services
             }
             catch (ArgumentException)
             {
-                // The callback receives the loaded ticket's record id rather than the requested
-                // one, plus the status and company id that were passed in.
-                handleTicketNotFoundIssue(serviceTicketLoaded.SRServiceRecID, statusDescription, companyRecid);
+                // The callback receives the requested record id, plus the status and company id
+                // that were passed in.
+                handleTicketNotFoundIssue(serviceTicketRecid, statusDescription, companyRecid);
             }
 
             return serviceTicket;
@@ -176,7 +176,7 @@ namespace VelriRen.ApiIntegration.Services
            }
            catch (ArgumentException)
            {
-               handleTicketNotFoundIssue(serviceTicketLoaded.SRServiceRecID, statusDescription, companyRecid);
+               handleTicketNotFoundIssue(serviceTicketRecid, statusDescription, companyRecid);
            }
 
            return serviceTicket;
