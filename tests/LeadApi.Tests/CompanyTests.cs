@@ -31,7 +31,8 @@ namespace LeadApi.Tests
             Assert.Equal(new[] { "5550102030", "Client", "Gotham" }, new[] { stored.PhoneNumber, stored.Type, stored.City });
             Assert.Equal(2, companies.GetCompaniesByExactName(name, 10).Count);
             Assert.Equal(second.Id, companies.FindCompany(second.Id).Id);
-            Assert.Equal(first.Id, Assert.Single(companies.FindCompanyBy(null, null, null, null, null, null, null, "Gotham", "NY", null, null, "Client", null, null, null, null)).CompanyRecID);
+            var found = Assert.Single(companies.FindCompanyBy(null, null, null, null, null, null, null, "Gotham", "NY", null, null, "Client", null, null, null, null));
+            Assert.Equal(new[] { first.Id.ToString(), "Gotham", "1007 Mountain Dr" }, new[] { found.CompanyRecID.ToString(), found.City, found.AddressLine1 });
             Assert.Equal(2, companies.SearchForCompanyMatchByName("Wayne" + Hosts.Run).Count);
             Assert.Equal("1007 Mountain Dr", new CompanyAddressService(web, Hosts.Credential).GetDefaultCompanyAddress(stored).GetAddressLine1());
             var address = Assert.Single(new ReportService(Hosts.Credential).RunCompanyAddressReport(first.Id));
