@@ -59,10 +59,10 @@ namespace IntegrationApi.StandIn
             {
                 var company = Copy(row.Source);
                 Set(company, "Website", Text(company, "WebSite"));
-                // The flat address columns it was matched on, taken from its address when it has none of its own.
+                // The flat address columns it was matched on: its own, else those of its address.
                 foreach (var column in new[] { "AddressLine1", "City", "State", "Zip", "Country" })
                 {
-                    if (Text(company, column).Length == 0 && row.Value(column).Length > 0) Set(company, column, row.Value(column));
+                    if (row.Value(column).Length > 0) Set(company, column, row.Value(column));
                 }
                 return company;
             }));
