@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
+using System.Web;
 
 namespace LeadApi.Website {
     public class Global : System.Web.HttpApplication {
@@ -12,7 +14,10 @@ namespace LeadApi.Website {
 
             if (string.Compare(b, "true", StringComparison.OrdinalIgnoreCase) == 0) { return; }
 
-            System.Net.ServicePointManager.ServerCertificateValidationCallback = (passer, certificate, chain, sslPolicyErrors) => true;
+            var file = Path.Combine(HttpRuntime.AppDomainAppPath, ConfigurationManager.AppSettings["TrustedCertificateFile"] ?? string.Empty);
+            var trusted = File.Exists(file) ? new X509Certificate2(file).GetCertHashString() : null;
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = (passer, certificate, chain, sslPolicyErrors) =>
+                sslPolicyErrors == SslPolicyErrors.None || (certificate != null && certificate.GetCertHashString() == trusted);
         }
     }
 }

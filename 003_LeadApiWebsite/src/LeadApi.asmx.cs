@@ -112,7 +112,10 @@ namespace LeadApi.Website
 
             if (account != null)
             {
-                var input = JsonConvert.DeserializeObject<Model.InputModels.LeadSubmissionInputModel>(leadSubmission);
+                Model.InputModels.LeadSubmissionInputModel input = null;
+                // Empty or malformed text is validated as a submission with no fields.
+                try { input = JsonConvert.DeserializeObject<Model.InputModels.LeadSubmissionInputModel>(leadSubmission); } catch (JsonException) { }
+                input = input ?? new Model.InputModels.LeadSubmissionInputModel();
                 var validator = new SubmissionValidationService(account.AuthenticationCredential);
                 var errorMessages = validator.GetValidation(input);
                 

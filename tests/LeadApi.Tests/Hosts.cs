@@ -25,7 +25,7 @@ namespace LeadApi.Tests
 
         static Hosts()
         {
-            // The stand-in's certificate is self-signed, as Global.asax.cs allows for the site.
+            // The stand-in's certificate is self-signed; the site trusts it through TrustedCertificateFile.
             ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => true;
         }
 
