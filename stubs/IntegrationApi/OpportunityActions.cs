@@ -87,7 +87,7 @@ namespace IntegrationApi.StandIn
             var address = company == null ? null : company.Elements("Addresses").Elements().FirstOrDefault(a => Int(a, "Id") == addressId);
             opportunity.Elements("CompanyAddress").Remove();
             opportunity.Add(address == null ? new XElement("CompanyAddress", new XElement("Id", 0)) : new XElement("CompanyAddress", address.Elements()));
-            foreach (var container in new[] { "ForecastDetails", "OpportunityCustomFields" })
+            foreach (var container in new[] { "ForecastDetails", "OpportunityItems", "OpportunityCustomFields" })
             {
                 if (opportunity.Element(container) == null) opportunity.Add(new XElement(container));
             }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Web.Services.Protocols;
+using VelriRen.ApiIntegration;
 using VelriRen.ApiIntegration.Lookups;
 using VelriRen.ApiIntegration.Models;
 using VelriRen.ApiIntegration.Models.ReportResult;
@@ -48,7 +49,8 @@ namespace LeadApi.Tests
             var lookup = new ContactLookup("n.osborn" + domain, false, new ReportService(Hosts.Credential));
             Assert.Equal(norman.Id, Assert.Single(lookup.Contacts).Contact_RecID);
 
-            var groups = new GroupService(Hosts.Credential);
+            // The injected web service carries the calls, not one made from the credential's Url.
+            var groups = new GroupService(web, new AuthenticationCredential("127.0.0.1:1", "acmesite", "apiuser", "apipass"));
             groups.SubscribeContactToGroup(norman.Id, 4, true);
             groups.SubscribeContactToGroup(harry.Id, 4, true);
             groups.UnsubscribeContactFromGroup(harry.Id, 4);

@@ -31,6 +31,7 @@ namespace LeadApi.Tests
             var scrubbed = search.GetCompanyAndContactMatches("eve@nowhere" + Hosts.Run + ".example", "Umbrella" + Hosts.Run + ", Inc.");
             Assert.Equal(CompanyAndContactSearchResultType.CompanyName, scrubbed.ResultType);
             Assert.Equal(company.Id, scrubbed.CompanyMatches[0].CompanyRecID);
+            Assert.Equal(CompanyAndContactSearchResultType.CompanyName, search.GetCompanyAndContactMatches("", "Umbrella" + Hosts.Run).ResultType);
 
             var partName = search.GetCompanyAndContactMatches("eve@nowhere" + Hosts.Run + ".example", "brella" + Hosts.Run, "Eve", "Adams");
             Assert.Equal(CompanyAndContactSearchResultType.CompanyName, partName.ResultType);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -135,12 +136,12 @@ namespace VelriRen.ApiIntegration.Helpers
                 {
                     if (!string.IsNullOrEmpty(element.InnerText))
                     {
-                        propertyInfo.SetValue(obj1, double.Parse(element.InnerText), null);
+                        propertyInfo.SetValue(obj1, double.Parse(element.InnerText, CultureInfo.InvariantCulture), null);
                     }
                 }
                 else if (type == typeof(decimal))
                 {
-                    propertyInfo.SetValue(obj1, decimal.Parse(element.InnerText), null);
+                    propertyInfo.SetValue(obj1, decimal.Parse(element.InnerText, CultureInfo.InvariantCulture), null);
                 }
                 else if (type == typeof(bool) || type == typeof(bool?))
                 {
@@ -192,18 +193,18 @@ namespace VelriRen.ApiIntegration.Helpers
             }
             else if (type == typeof(decimal))
             {
-                // decimal.ToString uses the current culture, so the separator may be a comma on
-                // some machines.
-                return ((decimal)propertyInfo.GetValue(obj1, null)).ToString();
+                return ((decimal)propertyInfo.GetValue(obj1, null)).ToString(CultureInfo.InvariantCulture);
             }
-            else if (type == typeof(bool))
+            else if (type == typeof(bool) || type == typeof(bool?))
             {
-                return propertyInfo.GetValue(obj1, null).ToString().ToLower();
+                var value = propertyInfo.GetValue(obj1, null);
+                return value == null ? null : value.ToString().ToLower();
             }
             else
             {
+                // Numbers are written with a period as the decimal separator, whatever the culture.
                 var value = propertyInfo.GetValue(obj1, null);
-                return value == null ? null : value.ToString();
+                return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
         }
 
@@ -216,11 +217,11 @@ namespace VelriRen.ApiIntegration.Helpers
             if (childNode == null)
                 return default(T);
 
-            Type typeOfObj = typeof(T);
+            // A nullable type reads empty text as null, and is otherwise parsed as its underlying
+            // type.
+            Type typeOfObj = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
 
-            // No type implements an interface named Nullable, so this branch never returns; empty
-            // text goes on to the parsers.
-            if (string.IsNullOrEmpty(childNode.InnerText) && typeOfObj.GetInterfaces().Contains(typeof(Nullable)))
+            if (string.IsNullOrEmpty(childNode.InnerText) && typeOfObj != typeof(T))
             {
                 return default(T);
             }
@@ -236,9 +237,9 @@ namespace VelriRen.ApiIntegration.Helpers
             else if (typeOfObj == typeof(Int64) || typeOfObj == typeof(Int64))
                 value = Int64.Parse(childNode.InnerText);
             else if (typeOfObj == typeof(Double) || typeOfObj == typeof(double))
-                value = double.Parse(childNode.InnerText);
+                value = double.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
             else if (typeOfObj == typeof(float))
-                value = float.Parse(childNode.InnerText);
+                value = float.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
             else if (typeOfObj == typeof(bool) || typeOfObj == typeof(Boolean))
                 value = bool.Parse(childNode.InnerText);
             else if (typeOfObj == typeof(byte) || typeOfObj == typeof(Byte))
@@ -254,9 +255,9 @@ namespace VelriRen.ApiIntegration.Helpers
             else if (typeOfObj == typeof(char) || typeOfObj == typeof(Char))
                 value = char.Parse(childNode.InnerText);
             else if (typeOfObj == typeof(decimal) || typeOfObj == typeof(decimal))
-                value = decimal.Parse(childNode.InnerText);
-            else if (typeOfObj == typeof(Nullable<DateTime>))
-                value = !string.IsNullOrEmpty(childNode.InnerText) ? new Nullable<DateTime>(DateTime.Parse(childNode.InnerText)) : new Nullable<DateTime>();
+                value = decimal.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
+            else if (typeOfObj == typeof(DateTime))
+                value = DateTime.Parse(childNode.InnerText);
 
             return (T)value;
         }

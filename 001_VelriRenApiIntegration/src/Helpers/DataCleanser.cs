@@ -16,9 +16,9 @@ namespace VelriRen.ApiIntegration.Helpers
         public static string CleansePhone(string phone)
         {
             string cleansedPhone = "";
-            // Removes every run of characters other than digits and '$'. Example: "(555) 123-4567"
+            // Removes every run of characters other than digits. Example: "(555) 123-4567"
             // becomes "5551234567". A null phone throws.
-            string expression = @"[^\d$]+";
+            string expression = @"[^\d]+";
             cleansedPhone = Regex.Replace(phone, expression, string.Empty);
             return cleansedPhone;
         }

@@ -124,15 +124,19 @@ namespace VelriRen.ApiIntegration.Models
         }
 
         /// <summary>
-        /// With fewer than two entries the value is appended. If the list is empty it becomes entry
-        /// 0, so GetAddressLine1 then returns it, e.g. calling SetAddressLine2("B") on an empty
-        /// list gives ["B"].
+        /// With fewer than two entries the value is appended. If the list is empty an empty line 1
+        /// goes first, e.g. calling SetAddressLine2("B") on an empty list gives ["", "B"].
         /// </summary>
         public void SetAddressLine2(string addressLine2)
         {
             if (StreetLines == null)
             {
                 StreetLines = new List<string>();
+            }
+
+            if (StreetLines.Count == 0)
+            {
+                StreetLines.Add(string.Empty);
             }
 
             if (StreetLines.Count > 1)

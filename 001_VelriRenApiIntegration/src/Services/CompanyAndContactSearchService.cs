@@ -222,14 +222,13 @@ namespace VelriRen.ApiIntegration.Services
 
         /// <summary>
         /// Returns an empty result for free-mail addresses so that unrelated companies are not
-        /// matched on a shared provider. Expects an email containing '@'; getDomainFromEmail
-        /// indexes the part after it.
+        /// matched on a shared provider, and for an email without '@', which has no domain.
         /// </summary>
         protected CompanyAndContactSearchResult GetLikeEmailDomains(string email)
         {
             var result = new CompanyAndContactSearchResult(CompanyAndContactSearchResultType.EmailDomain);
 
-            if (this.IFreeMailService.IsFreeMail(email))
+            if (String.IsNullOrEmpty(email) || !email.Contains("@") || this.IFreeMailService.IsFreeMail(email))
             {
                 return result;
             }

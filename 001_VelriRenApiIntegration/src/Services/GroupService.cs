@@ -28,9 +28,7 @@ namespace VelriRen.ApiIntegration.Services
             {
                 action.TransactionDescription = description;
             }
-            // A new ActionService with its own default web service is created on each call, so an
-            // injected web service is not used for this action.
-            ActionService actionSvc = new ActionService(this.AuthenticationCredential);            
+            ActionService actionSvc = new ActionService(this.ApiWebService, this.AuthenticationCredential);
             actionSvc.RunAction<AddContactToGroupAction>(action);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Reflection;
 using VelriRen.ApiIntegration.Models;
@@ -69,9 +70,7 @@ namespace VelriRen.ApiIntegration.Services
                                         if (string.IsNullOrEmpty(value))
                                             continue;
 
-                                        // Uses the current culture, as do the DateTime and double
-                                        // parses below. A value outside the Int32 range throws an
-                                        // OverflowException.
+                                        // A value outside the Int32 range throws an OverflowException.
                                         prop.SetValue(marketingCampaign, int.Parse(value), null);
                                     }
                                     else if (prop.PropertyType == typeof(DateTime) || prop.PropertyType == typeof(DateTime?))
@@ -79,14 +78,14 @@ namespace VelriRen.ApiIntegration.Services
                                         if (string.IsNullOrEmpty(value))
                                             continue;
 
-                                        prop.SetValue(marketingCampaign, DateTime.Parse(value), null);
+                                        prop.SetValue(marketingCampaign, DateTime.Parse(value, CultureInfo.InvariantCulture), null);
                                     }
                                     else if (prop.PropertyType == typeof(double) || prop.PropertyType == typeof(double?))
                                     {
                                         if (string.IsNullOrEmpty(value))
                                             continue;
 
-                                        prop.SetValue(marketingCampaign, double.Parse(value), null);
+                                        prop.SetValue(marketingCampaign, double.Parse(value, CultureInfo.InvariantCulture), null);
                                     }
                                     else
                                     {

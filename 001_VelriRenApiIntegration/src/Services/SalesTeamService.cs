@@ -47,6 +47,7 @@ namespace VelriRen.ApiIntegration.Services
                                     switch (property.PropertyType.Name)
                                     {
                                         case "Boolean":
+                                            if (string.IsNullOrEmpty(value)) continue;
                                             property.SetValue(team, bool.Parse(value), null);
                                             break;
                                         case "String":

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
@@ -88,7 +89,7 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
                         continue;
                     }
 
-                    prop.SetValue(newActivity, double.Parse(xmlNode.InnerText), null);
+                    prop.SetValue(newActivity, double.Parse(xmlNode.InnerText, CultureInfo.InvariantCulture), null);
                 }
                 else
                 {

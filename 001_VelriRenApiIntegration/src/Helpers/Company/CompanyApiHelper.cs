@@ -185,10 +185,10 @@ namespace VelriRen.ApiIntegration.Helpers.Company
                 else if (propertyInfo.PropertyType == typeof(List<CompanyAddress>))
                 {
                     company.Addresses = this.companyAddressApiHelper.ConvertXmlToCompanyAddresses(node);
-                    // Only the last address in the reply is checked. If its DefaultFlag is set,
-                    // its city, state, country and zip are copied onto the company; otherwise
-                    // those fields keep whatever the reply or defaults gave.
-                    int index = company.Addresses.Count - 1;
+                    // The last address in the reply whose DefaultFlag is set gives the company its
+                    // city, state, country and zip; without one those fields keep whatever the
+                    // reply or defaults gave.
+                    int index = company.Addresses.FindLastIndex(a => a.DefaultFlag);
                     if (index >= 0)
                     {
                         if (company.Addresses[index].DefaultFlag)

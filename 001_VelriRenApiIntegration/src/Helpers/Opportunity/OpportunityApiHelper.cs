@@ -178,9 +178,7 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 		private void addOpportunityItemsToOpportunity(Models.Opportunity.Opportunity opp, XmlNode oppNode)
 		{
 			opp.OpportunityItems = new List<OpportunityItem>();
-			// Items are read from the ForecastDetails element, so each forecast detail node is
-			// also mapped as an OpportunityItem.
-			XmlElement opportunityItemsNode = (XmlElement)oppNode["ForecastDetails"];
+			XmlElement opportunityItemsNode = (XmlElement)oppNode["OpportunityItems"];
 			foreach (XmlNode opportunityItemNode in opportunityItemsNode.ChildNodes)
 			{
 				OpportunityItem opportunityItem = new OpportunityItem();

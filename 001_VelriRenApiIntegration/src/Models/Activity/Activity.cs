@@ -37,9 +37,9 @@ namespace VelriRen.ApiIntegration.Models.Activity {
                 // through the getter.
                 dueDate = value;
 
-                // The getter never returns null, so this check always passes; only times that are
-                // already set get moved.
-                if (TimeRange != null) {
+                // The TimeRange getter never returns null; only times that are already set get
+                // moved, and clearing the due date leaves them as they are.
+                if (TimeRange != null && DueDate.HasValue) {
                     if (TimeRange.StartTime.HasValue) {
                         TimeRange.StartTime = TimeRange.GetTime(DueDate, TimeRange.StartTime);
                     }
@@ -67,7 +67,7 @@ namespace VelriRen.ApiIntegration.Models.Activity {
             set {
                 // With a due date set, the times are copied into the existing instance after
                 // re-dating, so the assigned object itself is not kept.
-                if (DueDate != null) {
+                if (DueDate != null && value != null) {
                     if (timeRange == null) {
                         timeRange = new TimeRange();
                     }
@@ -87,8 +87,8 @@ namespace VelriRen.ApiIntegration.Models.Activity {
                     }
                 }
                 else {
-                    // Without a due date the instance is stored as given; a null here is replaced
-                    // by an empty range on the next read.
+                    // Without a due date, or when null, the instance is stored as given; a null here
+                    // is replaced by an empty range on the next read.
                     timeRange = value;
                 }
             }

@@ -69,8 +69,12 @@ namespace VelriRen.ApiIntegration.Models.Company
             {
                 StreetLines = new List<string>();
             }
-            // When fewer than two lines exist, the value is appended; on an empty list it becomes
-            // line 1, not line 2.
+            // When fewer than two lines exist, the value is appended; on an empty list an empty
+            // line 1 goes first.
+            if (StreetLines.Count == 0)
+            {
+                StreetLines.Add(string.Empty);
+            }
             if (StreetLines.Count <= 1)
             {
                 StreetLines.Add(addressLine2);

@@ -22,16 +22,18 @@ namespace VelriRen.ApiIntegration.Services.Company
 		public int getTouchedCount() { return createCount + updateCount; }
 		public override Models.Company.Company CreateCompany(Models.Company.Company company, bool cleanseCompany)
 		{
-			// Counted before the call, so failed creates and rejected inputs are counted too.
+			// Counted after the call, so failed creates and rejected inputs are not counted.
+			var created = base.CreateCompany(company, cleanseCompany);
 			createCount++;
-			return base.CreateCompany(company, cleanseCompany);
+			return created;
 		}
 		public override Models.Company.Company UpdateCompany(Models.Company.Company company, bool cleanseCompany)
 		{
-			// Counted even when the base class sends the update as a create because no rec id is
-			// set.
+			// Counted after the call, even when the base class sends the update as a create because
+			// no rec id is set.
+			var updated = base.UpdateCompany(company, cleanseCompany);
 			updateCount++;
-			return base.UpdateCompany(company, cleanseCompany);
+			return updated;
 		}
 	}
 }

@@ -72,8 +72,8 @@ namespace VelriRen.ApiIntegration.Services.Opportunity
         public Models.Opportunity.Opportunity UpdateOpportunity(Models.Opportunity.Opportunity opportunity)
         {
             if (opportunity == null) throw new ArgumentNullException("opportunity");
-            // Only Id 0 is rejected here, so a negative Id still gets through to the API.
-            if (opportunity.Id == 0) throw new ArgumentException("opportunity is new. only existint opportunities can be updated.");
+            // An Id of 0 or less is unsaved, as CreateOpportunity treats it.
+            if (opportunity.Id <= 0) throw new ArgumentException("opportunity is new. only existint opportunities can be updated.");
 
             string xmlClientAction = opportunityApiHelper.ConvertOpportunityToAddOrUpdateXml(opportunity, authenticationCredential);
             string response = apiWebService.ProcessClientAction(xmlClientAction);
