@@ -61,6 +61,7 @@ namespace LeadApi.Tests
             Assert.DoesNotContain(messages, m => m.StartsWith("Comments"));
             Assert.Contains(messages, m => m.StartsWith("Page type can have only"));
             Assert.Single(messages, m => m.StartsWith("First name"));
+            Assert.Contains("Email is invalid e.g. jdoe@company.example.", Validator.GetValidation(new LeadSubmissionInputModel { email = "Jo <jo@acme.example>" }));
         }
     }
 }

@@ -173,7 +173,7 @@ namespace LeadApi.Model.Services
             {
                 return "Email can't exceed 250 characters.";
             }
-            var validEmailRegex = new System.Text.RegularExpressions.Regex(@"[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?\.)+[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?");
+            var validEmailRegex = new System.Text.RegularExpressions.Regex(@"^[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?\.)+[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?$");
             if (!validEmailRegex.IsMatch(email.ToLower()))
             {
                 return "Email is invalid e.g. jdoe@company.example.";
