@@ -34,9 +34,16 @@ namespace LeadApi.Tests
             get { return new AuthenticationCredential("127.0.0.1:8443", "acmesite", "apiuser", "apipass"); }
         }
 
+        /// <summary>
+        /// The stand-in's log; empty until its first action after a fresh clone.
+        /// </summary>
         public static string StandInLog
         {
-            get { return File.ReadAllText(Path.Combine(Root, "stubs", "IntegrationApi", "integration_io.log")); }
+            get
+            {
+                var log = Path.Combine(Root, "stubs", "IntegrationApi", "integration_io.log");
+                return File.Exists(log) ? File.ReadAllText(log) : string.Empty;
+            }
         }
 
         static string FindRoot(string folder)
