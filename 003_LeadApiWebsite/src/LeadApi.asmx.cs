@@ -145,7 +145,6 @@ namespace LeadApi.Website
                 {
                     error = new JObject();
                     var e = new { errorList = new JArray() };
-                    var list = errorMessages.ToArray();
                     errorMessages.ToList().ForEach(x => e.errorList.Add(x));
                     error.Add("validationException", e.errorList);
                     data = null;

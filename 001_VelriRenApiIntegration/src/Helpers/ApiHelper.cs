@@ -208,9 +208,9 @@ namespace VelriRen.ApiIntegration.Helpers
             }
         }
 
-        public T GetValueFromChildNode<T>(XmlNode xmlXode, string childNodeName)
+        public T GetValueFromChildNode<T>(XmlNode xmlNode, string childNodeName)
         {
-            XmlNode childNode = xmlXode.SelectSingleNode(childNodeName);
+            XmlNode childNode = xmlNode.SelectSingleNode(childNodeName);
 
             object value = new object();
 

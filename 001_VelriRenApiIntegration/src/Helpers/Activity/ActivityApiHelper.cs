@@ -16,8 +16,8 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
     {
         private readonly ApiHelper apiHelper;
 
-        public static readonly string StarterUpdateServiceTicketAction = "<UpdatePartnerActivityAction xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"></UpdatePartnerActivityAction>";
-        public static readonly string StarterGetServiceTicketAction = "<GetPartnerActivityAction xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"></GetPartnerActivityAction>";
+        public static readonly string StarterUpdateActivityAction = "<UpdatePartnerActivityAction xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"></UpdatePartnerActivityAction>";
+        public static readonly string StarterGetActivityAction = "<GetPartnerActivityAction xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"></GetPartnerActivityAction>";
         public static readonly string TimeRangeContainer = "TimeRange";
 
         public ActivityApiHelper()
@@ -113,16 +113,16 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
         public string ConvertActivityToGetXml(AuthenticationCredential authenticationCredential, int activityRecId)
         {
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.LoadXml(StarterGetServiceTicketAction);
+            xmlDoc.LoadXml(StarterGetActivityAction);
 
             // The sign-in fields must come first under the action root, before Id, to match the
             // request layout.
             apiHelper.AddCommonCredentialsToXmlDocument(xmlDoc, xmlDoc.FirstChild, authenticationCredential.CompanyName, authenticationCredential.Username, authenticationCredential.Password, authenticationCredential.CompanyId);
 
-            XmlElement serviceTicketId = xmlDoc.CreateElement("Id");
-            serviceTicketId.AppendChild(xmlDoc.CreateTextNode(activityRecId.ToString()));
+            XmlElement activityIdElement = xmlDoc.CreateElement("Id");
+            activityIdElement.AppendChild(xmlDoc.CreateTextNode(activityRecId.ToString()));
 
-            xmlDoc.FirstChild.AppendChild(serviceTicketId);
+            xmlDoc.FirstChild.AppendChild(activityIdElement);
 
             return xmlDoc.OuterXml;
         }
@@ -134,7 +134,7 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
         public string convertActivityToAddOrUpdateXml(AuthenticationCredential credential, Models.Activity.Activity activity)
         {
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.LoadXml(StarterUpdateServiceTicketAction);
+            xmlDoc.LoadXml(StarterUpdateActivityAction);
 
             apiHelper.AddCommonCredentialsToXmlDocument(xmlDoc, xmlDoc.FirstChild, credential.CompanyName, credential.Username, credential.Password, credential.CompanyId);
 

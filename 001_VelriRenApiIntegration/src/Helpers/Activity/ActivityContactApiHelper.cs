@@ -18,7 +18,7 @@ namespace VelriRen.ApiIntegration.Helpers.Activity
             // as no contact.
             return new ActivityContact
                        {
-                           ContactId = partnerContact == null ? 0 : (int)partnerContact.Id,
+                           ContactId = partnerContact == null ? 0 : partnerContact.Id,
                            FirstName = partnerContact == null ? string.Empty : partnerContact.FirstName,
                            LastName = partnerContact == null ? string.Empty : partnerContact.LastName
                        };

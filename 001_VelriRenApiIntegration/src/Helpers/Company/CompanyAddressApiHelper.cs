@@ -36,18 +36,18 @@ namespace VelriRen.ApiIntegration.Helpers.Company
 
             XmlElement element = xmlDoc.CreateElement(propertyInfo.Name);
 
-            XmlElement e;
-            foreach (string obj in companyAddress.StreetLines)
+            XmlElement lineElement;
+            foreach (string line in companyAddress.StreetLines)
             {
                 // The child element is created before validation, so a rejected line just leaves
                 // an unused node that is never attached.
-                e = xmlDoc.CreateElement("string");
-                if (!apiHelper.DataIsValid(propertyInfo.PropertyType, obj))
+                lineElement = xmlDoc.CreateElement("string");
+                if (!apiHelper.DataIsValid(propertyInfo.PropertyType, line))
                     continue;
-                e.AppendChild(xmlDoc.CreateTextNode(obj) as XmlNode);
-                element.AppendChild(e);
+                lineElement.AppendChild(xmlDoc.CreateTextNode(line));
+                element.AppendChild(lineElement);
             }
-            companyAddressElement.AppendChild(element as XmlNode);
+            companyAddressElement.AppendChild(element);
         }
         /// <summary>
         /// Converts the <see cref="CompanyAddress"/> list to xml.
@@ -57,14 +57,14 @@ namespace VelriRen.ApiIntegration.Helpers.Company
         /// <returns></returns>
         internal XmlElement ConvertCompanyAddressToXml(List<CompanyAddress> companyAddresses, XmlDocument xmlDoc)
         {
-            XmlElement element1 = xmlDoc.CreateElement("Addresses");
-            XmlElement e; XmlElement element2; string stringValue;
+            XmlElement addressesElement = xmlDoc.CreateElement("Addresses");
+            XmlElement companyAddressElement; XmlElement propertyElement; string stringValue;
             // Emits one CompanyAddress element per list item, in list order. An empty list yields
             // an empty Addresses element.
             foreach (CompanyAddress companyAddress in companyAddresses)
             {
-                e = xmlDoc.CreateElement("CompanyAddress");
-                foreach (PropertyInfo propertyInfo in ((object)companyAddress).GetType().GetProperties())
+                companyAddressElement = xmlDoc.CreateElement("CompanyAddress");
+                foreach (PropertyInfo propertyInfo in companyAddress.GetType().GetProperties())
                 {
                     // StreetLines is a list and cannot go through GetStringValue, so it is written
                     // as nested "string" elements instead.
@@ -74,23 +74,23 @@ namespace VelriRen.ApiIntegration.Helpers.Company
                         // request does not carry an empty wrapper.
                         if (companyAddress.StreetLines == null || companyAddress.StreetLines.Count<=0)
                             continue;
-                        loadXmlNodeWithCompanyAddressStreetLines(e, propertyInfo, xmlDoc, companyAddress);
+                        loadXmlNodeWithCompanyAddressStreetLines(companyAddressElement, propertyInfo, xmlDoc, companyAddress);
                     }
                     else
                     {
-                        element2 = xmlDoc.CreateElement(propertyInfo.Name);
+                        propertyElement = xmlDoc.CreateElement(propertyInfo.Name);
                         stringValue = this.apiHelper.GetStringValue<CompanyAddress>(companyAddress, propertyInfo);
                         // Properties whose value fails DataIsValid are left out entirely rather
                         // than sent as empty elements.
                         if (!apiHelper.DataIsValid(propertyInfo.PropertyType, stringValue))
                             continue;
-                        element2.AppendChild((XmlNode)xmlDoc.CreateTextNode(stringValue));
-                        e.AppendChild((XmlNode)element2);
+                        propertyElement.AppendChild(xmlDoc.CreateTextNode(stringValue));
+                        companyAddressElement.AppendChild(propertyElement);
                     }
                 }
-                element1.AppendChild((XmlNode)e);
+                addressesElement.AppendChild(companyAddressElement);
             }
-            return element1;
+            return addressesElement;
         }
         /// <summary>
         /// Converts the xml to a list of <see cref="CompanyAddress"/>.
@@ -103,14 +103,14 @@ namespace VelriRen.ApiIntegration.Helpers.Company
             CompanyAddress companyAddress; XmlElement child;
             // Each child node of the given node becomes one CompanyAddress, so the caller passes
             // the Addresses container element.
-            foreach (XmlNode node1 in node.ChildNodes)
+            foreach (XmlNode addressNode in node.ChildNodes)
             {
                 companyAddress = new CompanyAddress();
-                foreach (PropertyInfo propertyInfo in ((object)companyAddress).GetType().GetProperties())
+                foreach (PropertyInfo propertyInfo in companyAddress.GetType().GetProperties())
                 {
                     // The indexer returns the first child element with that name, or null when it
                     // is absent. An absent element leaves the property at its default.
-                    child = node1[propertyInfo.Name];
+                    child = addressNode[propertyInfo.Name];
                     if (child == null)
                     {
                         continue;
@@ -118,14 +118,14 @@ namespace VelriRen.ApiIntegration.Helpers.Company
                     else if (propertyInfo.PropertyType == typeof(List<string>))
                     {
                         companyAddress.StreetLines = new List<string>();
-                        foreach (XmlNode node2 in child.ChildNodes)
+                        foreach (XmlNode lineNode in child.ChildNodes)
                         {
                             // A line marked as null in the reply is kept as a null entry, so line
                             // positions match the reply.
-                            if (ApiHelper.IsXmlNodeValueNull(node2))
-                                companyAddress.StreetLines.Add((string)null);
+                            if (ApiHelper.IsXmlNodeValueNull(lineNode))
+                                companyAddress.StreetLines.Add(null);
                             else
-                                companyAddress.StreetLines.Add(node2.InnerText);
+                                companyAddress.StreetLines.Add(lineNode.InnerText);
                         }
                         continue;
                     }
@@ -147,12 +147,12 @@ namespace VelriRen.ApiIntegration.Helpers.Company
         {
             // Expects a CompanyAddress element directly under the given node; reads only the first
             // one.
-            XmlNode node1 = node.SelectSingleNode("CompanyAddress");
+            XmlNode addressNode = node.SelectSingleNode("CompanyAddress");
             CompanyAddress companyAddress = new CompanyAddress();
             XmlElement child;
-            foreach (PropertyInfo propertyInfo in ((object)companyAddress).GetType().GetProperties())
+            foreach (PropertyInfo propertyInfo in companyAddress.GetType().GetProperties())
             {
-                child = node1[propertyInfo.Name];
+                child = addressNode[propertyInfo.Name];
                 if (child == null)
                 {
                     continue;
@@ -162,8 +162,8 @@ namespace VelriRen.ApiIntegration.Helpers.Company
                     companyAddress.StreetLines = new List<string>();
                     // Unlike the list reader, this takes each line's InnerText as is, with no
                     // null-marker check.
-                    foreach (XmlNode node2 in child.ChildNodes)
-                        companyAddress.StreetLines.Add(node2.InnerText);
+                    foreach (XmlNode lineNode in child.ChildNodes)
+                        companyAddress.StreetLines.Add(lineNode.InnerText);
                     continue;
                 }
                 else

@@ -41,7 +41,7 @@ namespace VelriRen.ApiIntegration.Helpers.Company
         /// <summary>
         /// Update and Create get their own builders; any other XmlType yields an empty string.
         /// </summary>
-        public string ConvertServiceTicketToXml(Constants.XmlType type, Company company, AuthenticationCredential authenticationCredential)
+        public string ConvertCompanyToXml(Constants.XmlType type, Company company, AuthenticationCredential authenticationCredential)
         {
             switch (type)
             {
@@ -122,8 +122,8 @@ namespace VelriRen.ApiIntegration.Helpers.Company
             // when there are no addresses.
             if (company.Addresses != null && company.Addresses.Count > 0)
             {
-                XmlElement companyAddressElement = (XmlElement)this.companyAddressApiHelper.ConvertCompanyAddressToXml(company.Addresses, xmlDoc);
-                xmlDoc.FirstChild.LastChild.AppendChild((XmlNode)companyAddressElement);
+                XmlElement companyAddressElement = this.companyAddressApiHelper.ConvertCompanyAddressToXml(company.Addresses, xmlDoc);
+                xmlDoc.FirstChild.LastChild.AppendChild(companyAddressElement);
             }
             return xmlDoc.OuterXml;
         }
@@ -157,8 +157,8 @@ namespace VelriRen.ApiIntegration.Helpers.Company
             }
             if (company.Addresses != null && company.Addresses.Count > 0)
             {
-                XmlElement companyAddressElement = (XmlElement)this.companyAddressApiHelper.ConvertCompanyAddressToXml(company.Addresses, xmlDoc);
-                xmlDoc.FirstChild.LastChild.AppendChild((XmlNode)companyAddressElement);
+                XmlElement companyAddressElement = this.companyAddressApiHelper.ConvertCompanyAddressToXml(company.Addresses, xmlDoc);
+                xmlDoc.FirstChild.LastChild.AppendChild(companyAddressElement);
             }
             return xmlDoc.OuterXml;
         }
@@ -223,21 +223,21 @@ namespace VelriRen.ApiIntegration.Helpers.Company
 
             // Reads the Companies element under the second top-level node of the reply, and makes
             // one Company per child node. A reply without that element throws.
-            foreach (XmlNode node1 in xmlDoc.ChildNodes[1].SelectSingleNode("Companies").ChildNodes)
+            foreach (XmlNode companyNode in xmlDoc.ChildNodes[1].SelectSingleNode("Companies").ChildNodes)
             {
                 company = new Company();
 
                 foreach (PropertyInfo propertyInfo in company.GetType().GetProperties())
                 {
-                    XmlNode node2 = node1.SelectSingleNode(propertyInfo.Name);
-                    if (node2 == null)
+                    XmlNode propertyNode = companyNode.SelectSingleNode(propertyInfo.Name);
+                    if (propertyNode == null)
                     {
                         continue;
                     }
                     else if (propertyInfo.PropertyType == typeof(List<CompanyAddress>))
-                        company.Addresses = this.companyAddressApiHelper.ConvertXmlToCompanyAddresses(node2);
+                        company.Addresses = this.companyAddressApiHelper.ConvertXmlToCompanyAddresses(propertyNode);
                     else
-                        this.apiHelper.SetValue<Company>(company, node2, propertyInfo);
+                        this.apiHelper.SetValue<Company>(company, propertyNode, propertyInfo);
                 }
                 companyList.Add(company);
             }

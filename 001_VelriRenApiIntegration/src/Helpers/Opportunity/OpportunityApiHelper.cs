@@ -143,12 +143,12 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 
 		/// <summary>
 		/// Every child of ForecastDetails becomes one ForecastDetail. A missing ForecastDetails
-		/// element makes the cast yield null, and the loop then throws.
+		/// element gives null, and the loop then throws.
 		/// </summary>
 		private void addForecastDetailsToOpportunity(Models.Opportunity.Opportunity opp, XmlNode oppNode)
 		{
 			opp.ForecastDetails = new List<ForecastDetail>();
-			XmlElement forecastDetailsNode = (XmlElement)oppNode["ForecastDetails"];
+			XmlElement forecastDetailsNode = oppNode["ForecastDetails"];
 			foreach (XmlNode forecastDetailNode in forecastDetailsNode.ChildNodes)
 			{
 				ForecastDetail forecastDetail = new ForecastDetail();
@@ -178,7 +178,7 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 		private void addOpportunityItemsToOpportunity(Models.Opportunity.Opportunity opp, XmlNode oppNode)
 		{
 			opp.OpportunityItems = new List<OpportunityItem>();
-			XmlElement opportunityItemsNode = (XmlElement)oppNode["OpportunityItems"];
+			XmlElement opportunityItemsNode = oppNode["OpportunityItems"];
 			foreach (XmlNode opportunityItemNode in opportunityItemsNode.ChildNodes)
 			{
 				OpportunityItem opportunityItem = new OpportunityItem();
@@ -227,7 +227,7 @@ namespace VelriRen.ApiIntegration.Helpers.Opportunity
 		protected void AddCustomFields(Models.Opportunity.Opportunity opp, XmlNode oppNode)
 		{
 			opp.OpportunityCustomFields = new List<OpportunityCustomField>();
-			XmlElement customFieldsNode = (XmlElement)oppNode["OpportunityCustomFields"];
+			XmlElement customFieldsNode = oppNode["OpportunityCustomFields"];
 			
 			foreach (XmlNode customFieldNode in customFieldsNode.ChildNodes)
 			{

@@ -157,7 +157,7 @@ namespace VelriRen.ApiIntegration.Services.Company
                 DataCleanser.CleanseCompany(company);
             }
 
-			string xml = companyApiHelper.ConvertServiceTicketToXml(Constants.XmlType.Create, company, authenticationCredential);
+			string xml = companyApiHelper.ConvertCompanyToXml(Constants.XmlType.Create, company, authenticationCredential);
 			string xmlResult = apiWebService.ProcessClientAction(xml);
 			// Only the first company in the response is read and returned, not the object passed
 			// in.
@@ -193,7 +193,7 @@ namespace VelriRen.ApiIntegration.Services.Company
 			//The ProcessAction API will not recognize an 
 			//edit with Recid = 0, so if we have a Recid = 0, we will use an add.
 			Constants.XmlType xmlType = company.CompanyRecID == 0 || company.Id == 0 ? Constants.XmlType.Create : Constants.XmlType.Update;
-			string xml = companyApiHelper.ConvertServiceTicketToXml(xmlType, company, authenticationCredential);
+			string xml = companyApiHelper.ConvertCompanyToXml(xmlType, company, authenticationCredential);
 			string xmlResult = apiWebService.ProcessClientAction(xml);
 			return companyApiHelper.ConvertXmlToCompany(xmlResult, 1);
 		}
