@@ -12,7 +12,7 @@ export MONO_IOMAP=all
 mkdir -p "$run"
 ./stop.sh
 
-if [ ! -f 003_LeadApiWebsite/src/bin/LeadApi.Website.dll ] || [ ! -f stubs/IntegrationApi/bin/IntegrationApi.StandIn.dll ]; then
+if [ ! -f LeadApi.Website/src/bin/LeadApi.Website.dll ] || [ ! -f stubs/IntegrationApi/bin/IntegrationApi.StandIn.dll ]; then
     dotnet build LeadApi.sln -nologo -v q
 fi
 if [ ! -f "$run/cert.pem" ]; then
@@ -24,7 +24,7 @@ fastcgi() { # name port virtual-path physical-path
     nohup fastcgi-mono-server4 --applications="$3:$4" --socket="tcp:127.0.0.1:$2" >"$run/$1.log" 2>&1 &
     echo $! >"$run/$1.pid"
 }
-fastcgi site 9001 / "$root/003_LeadApiWebsite/src"
+fastcgi site 9001 / "$root/LeadApi.Website/src"
 fastcgi standin 9002 /v4_6_release/services/system_io "$root/stubs/IntegrationApi"
 
 cat >"$run/nginx.conf" <<CONF

@@ -15,7 +15,7 @@ namespace LeadApi.Tests
     /// </summary>
     public class WebMethodTests
     {
-        static readonly string AccountFile = Path.Combine(Hosts.Root, "003_LeadApiWebsite", "src", "App_Data", "AccountSetup.json");
+        static readonly string AccountFile = Path.Combine(Hosts.Root, "LeadApi.Website", "src", "App_Data", "AccountSetup.json");
 
         static JObject Call(string method, params string[] namesAndValues)
         {
