@@ -191,13 +191,10 @@ namespace VelriRen.ApiIntegration.Helpers.Company
                     int index = company.Addresses.FindLastIndex(a => a.DefaultFlag);
                     if (index >= 0)
                     {
-                        if (company.Addresses[index].DefaultFlag)
-                        {
-                            company.City = company.Addresses[index].City;
-                            company.State = company.Addresses[index].State;
-                            company.Country = company.Addresses[index].Country;
-                            company.Zip = company.Addresses[index].Zip;
-                        }
+                        company.City = company.Addresses[index].City;
+                        company.State = company.Addresses[index].State;
+                        company.Country = company.Addresses[index].Country;
+                        company.Zip = company.Addresses[index].Zip;
                     }
 
                 }
